@@ -1,0 +1,7 @@
+namespace Talnodex.Sigma.IAP
+{
+    public class IAPConstants
+    {
+        public static string ProVersion = "proversion";
+    }
+}

@@ -1,0 +1,12 @@
+namespace Talnodex.Sigma.Models
+{
+    public enum OptionCommand 
+    {
+        Open,
+        Share,
+        Detail,
+        Rename,
+        Delete,
+        Retry
+    }
+}

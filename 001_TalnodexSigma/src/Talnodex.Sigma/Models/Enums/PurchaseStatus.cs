@@ -1,0 +1,8 @@
+namespace Talnodex.Sigma.Models
+{
+    public enum PurchaseStatus
+    { 
+        Locked,
+        Unlocked
+    }
+}

@@ -1,0 +1,8 @@
+namespace Talnodex.Sigma.Renderers.View
+{
+    public enum FloatingActionButtonSize
+    {
+        Normal,
+        Mini
+    }
+}
