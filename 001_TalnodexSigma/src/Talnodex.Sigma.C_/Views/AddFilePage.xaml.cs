@@ -62,7 +62,7 @@ namespace Talnodex.Sigma.Views
 
         private async void PurchasePage_OnClicked(object sender, EventArgs e)
         {
-            await PopupNavigation.Instance.PushAsync(new PopupPurchasePage { BindingContext = ViewModel });
+            await PopupNavigation.Instance.PushAsync(new PopupPurchasePage(false, 0) { BindingContext = ViewModel });
         }
 
         private void RateUs_OnClicked(object sender, EventArgs e)

@@ -13,9 +13,57 @@ using Talnodex.Sigma.Services;
 using Plugin.DeviceInfo;
 using Plugin.Connectivity;
 using Newtonsoft.Json;
+using Talnodex.Sigma.Helpers;
+using Talnodex.Sigma.Models;
 
 namespace Talnodex.Sigma.ViewModels {
-    public class AlphaViewModel : BaseNavigationViewModel {
+    public class MainViewModel : BaseNavigationViewModel {
+        private FileItem _currentItem;
+
+        public MainViewModel () {
+            LoadItemsCommand = new Command (ExecuteLoadItemsCommand);
+            MergeItems.CollectionChanged += (sender, e) => OnPropertyChanged (nameof (IsMergeEmpty));
+        }
+
+        public bool IsLibraryInitialized { get; set; }
+
+        public bool IsAddNewInitialized { get; set; }
+
+        public ObservableRangeCollection<FileItem> Items { get; } = new ObservableRangeCollection<FileItem> ();
+
+        public Command LoadItemsCommand { get; }
+
+        public FileItem CurrentItem {
+            get { return _currentItem; }
+            set { SetProperty (ref _currentItem, value); }
+        }
+
+        public ObservableRangeCollection<FileInfo> MergeItems { get; } = new ObservableRangeCollection<FileInfo> ();
+
+        public bool IsMergeEmpty => MergeItems.Count == 0;
+
+        private void ExecuteLoadItemsCommand () {
+            IsBusy = true;
+            Items.ReplaceRange (JsonConvert.DeserializeObject<List<FileItem>> (Settings.Items));
+            IsBusy = false;
+        }
+
+        public void SetCurrentItem (FileItem fileItem) {
+            CurrentItem = fileItem;
+        }
+
+        public void AddMergeFile (FileInfo fileInfo) {
+            MergeItems.Add (fileInfo);
+        }
+
+        public void RemoveMergeFile (FileInfo fileInfo) {
+            MergeItems.Remove (fileInfo);
+        }
+
+        public void ClearMergeFiles () {
+            MergeItems.Clear ();
+        }
+
         public async Task<string> ConvertFile (string fileName, string outputType) {
             return await _microService.ConvertFile (fileName, outputType);
         }

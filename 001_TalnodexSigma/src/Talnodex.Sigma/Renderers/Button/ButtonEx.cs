@@ -1,0 +1,6 @@
+namespace Talnodex.Sigma.Renderers.Button
+{
+    public class ButtonEx : Xamarin.Forms.Button
+    {
+    }
+}
