@@ -100,6 +100,7 @@ internal sealed class MicroStore
     {
         string id = Guid.NewGuid().ToString("N");
         purchases[id] = new[] { platform, deviceId, model, version, appName, appVersion, item, status };
+        Console.WriteLine($"micro: purchase {id} recorded: item {item}, status {status}, app {appName} {appVersion}");
         return id;
     }
 

@@ -10,6 +10,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
+[assembly: InternalsVisibleTo("Device")]
+
 namespace Xamarin.Forms
 {
     public class BindableProperty
