@@ -24,10 +24,6 @@ namespace Android.App
             XNamespace android = "http://schemas.android.com/apk/res/android";
             var manifest = XDocument.Load(manifestPath).Root;
             var packageName = (string)manifest.Attribute("package");
-            if (manifest.Name != "manifest" || string.IsNullOrEmpty(packageName))
-            {
-                throw new FormatException($"{manifestPath}: no <manifest package=\"...\">");
-            }
             var versionCode = (string)manifest.Attribute(android + "versionCode");
             var info = new PackageInfo
             {
@@ -155,8 +151,6 @@ namespace Android.Content
 
         internal string Title { get; private set; }
 
-        internal ConcurrentDictionary<string, Java.Lang.Object> Extras { get; } = new ConcurrentDictionary<string, Java.Lang.Object>();
-
         public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser) { Target = target, Title = title };
 
         public Intent SetDataAndType(Android.Net.Uri data, string type)
@@ -174,7 +168,6 @@ namespace Android.Content
 
         public Intent PutExtra(string name, Java.Lang.Object value)
         {
-            Extras[name] = value;
             return this;
         }
     }

@@ -1,7 +1,6 @@
 // Stands in for Mono.Android's Android.Graphics and Android.Graphics.Pdf: nothing is drawn.
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using Android.OS;
 
 namespace Android.Graphics
@@ -83,29 +82,16 @@ namespace Android.Graphics.Pdf
         ForDisplay = 1,
     }
 
-    // Reads only the page count and the first MediaBox from the file's uncompressed text.
+    // A renderer is not rebuilt: it opens the file and has no pages to draw.
     public class PdfRenderer : Java.Lang.Object
     {
-        private readonly string _text;
-
         public PdfRenderer(ParcelFileDescriptor input)
         {
-            _text = System.Text.Encoding.Latin1.GetString(File.ReadAllBytes(input.Path));
-            PageCount = Regex.Matches(_text, @"/Type\s*/Page(?![a-zA-Z])").Count;
         }
 
-        public int PageCount { get; }
+        public int PageCount => 0;
 
-        public Page OpenPage(int index)
-        {
-            var box = Regex.Match(_text, @"/MediaBox\s*\[\s*([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s+([-\d.]+)\s*\]");
-            if (!box.Success)
-            {
-                return new Page(612, 792);
-            }
-            double Number(int i) => double.Parse(box.Groups[i].Value, System.Globalization.CultureInfo.InvariantCulture);
-            return new Page((int)(Number(3) - Number(1)), (int)(Number(4) - Number(2)));
-        }
+        public Page OpenPage(int index) => new Page();
 
         public void Close()
         {
@@ -113,15 +99,9 @@ namespace Android.Graphics.Pdf
 
         public class Page : Java.Lang.Object
         {
-            internal Page(int width, int height)
-            {
-                Width = width;
-                Height = height;
-            }
+            public int Width => 0;
 
-            public int Width { get; }
-
-            public int Height { get; }
+            public int Height => 0;
 
             public void Render(Bitmap destination, Rect destClip, Matrix transform, PdfRenderMode renderMode)
             {

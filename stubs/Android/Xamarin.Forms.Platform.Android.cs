@@ -20,13 +20,7 @@ namespace Xamarin.Forms
     {
         public ExportRendererAttribute(Type handler, Type target)
         {
-            Handler = handler;
-            Target = target;
         }
-
-        public Type Handler { get; }
-
-        public Type Target { get; }
     }
 }
 
@@ -34,11 +28,8 @@ namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : global::Android.App.Activity
     {
-        private Application _application;
-
         protected void LoadApplication(Application application)
         {
-            _application = application ?? throw new ArgumentNullException(nameof(application));
             application.SendStart();
         }
     }

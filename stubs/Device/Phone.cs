@@ -37,6 +37,7 @@ namespace Device
         {
             _loop.Run(() =>
             {
+                Prompt.Answer(null);
                 while (PopupNavigation.Instance.PopupStack.Count > 0)
                     PopupNavigation.Instance.PopAsync(false);
                 Android.App.Application.Install(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml"));
