@@ -180,26 +180,43 @@ namespace Device
 
         private static void Draw(Element element, StringBuilder screen, string indent)
         {
-            foreach (var e in Visible(element))
+            DrawTree(element, element, screen, indent);
+        }
+
+        // A horizontal row of labels and icons is one line; a list shows its rows made from the template.
+        private static void DrawTree(Element page, Element e, StringBuilder screen, string indent)
+        {
+            if (e is VisualElement visual && !visual.IsVisible)
+                return;
+            var inline = e is StackLayout stack && stack.Orientation == StackOrientation.Horizontal && stack.Children.All(c => c is Label || c is IconView)
+                ? string.Join("", stack.Children.Select(c => c is IconView icon ? $"({icon.Source})" : Describe(c)))
+                : null;
+            var line = inline ?? (e is FloatingActionButtonView ? $"({page.NameScope.First(n => n.Value == e).Key})" : Describe(e));
+            if (!string.IsNullOrEmpty(line))
+                screen.AppendLine(indent + line);
+            if (inline != null)
+                return;
+            var list = e as ListView;
+            var radList = e as RadListView;
+            var i = 0;
+            foreach (var item in list?.ItemsSource ?? radList?.ItemsSource ?? new object[0])
             {
-                var line = e is FloatingActionButtonView ? $"({element.NameScope.First(n => n.Value == e).Key})" : Describe(e);
-                if (line != null)
-                    screen.AppendLine(indent + line);
-                if (e is RadSideDrawer drawer && drawer.IsOpen)
-                    screen.AppendLine(indent + "-- drawer open --");
-                var list = e as ListView;
-                var radList = e as RadListView;
-                var items = list?.ItemsSource ?? radList?.ItemsSource;
-                if (items == null)
-                    continue;
-                var i = 0;
-                foreach (var item in items)
-                {
-                    var row = Row(list?.ItemTemplate ?? radList.ItemTemplate, item);
-                    var texts = Visible(row).OfType<Label>().Select(Describe).Where(t => !string.IsNullOrEmpty(t));
-                    screen.AppendLine($"{indent}{++i}. {string.Join(" | ", texts)}");
-                }
+                var row = Row(list?.ItemTemplate ?? radList.ItemTemplate, item);
+                var texts = Visible(row).OfType<Label>().Select(Describe).Where(t => !string.IsNullOrEmpty(t));
+                screen.AppendLine($"{indent}{++i}. {string.Join(" | ", texts)}");
             }
+            if (e is RadSideDrawer drawer)
+            {
+                DrawTree(page, drawer.MainContent, screen, indent);
+                if (drawer.IsOpen)
+                {
+                    screen.AppendLine(indent + "-- drawer --");
+                    DrawTree(page, drawer.DrawerContent, screen, indent);
+                }
+                return;
+            }
+            foreach (var child in e.LogicalChildren)
+                DrawTree(page, child, screen, indent);
         }
 
         private static string Describe(Element e)

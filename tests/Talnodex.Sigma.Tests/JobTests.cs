@@ -99,11 +99,11 @@ namespace Talnodex.Sigma.Tests
             Phone.Type("info 1");
             var closed = Phone.Type("tap optShare");
 
-            Assert.Contains("-- drawer open --", drawer);
+            Assert.Contains("-- drawer --", drawer);
             Assert.Contains($"{AppFolder}/Merged File.pdf", drawer);
             Assert.Contains($"open file://{AppFolder}/Merged File.pdf as application/pdf (chooser: Select App)", Phone.Output);
             Assert.Contains($"share file://{AppFolder}/Merged File.pdf as application/pdf (chooser: Select App)", Phone.Output);
-            Assert.DoesNotContain("-- drawer open --", closed);
+            Assert.DoesNotContain("-- drawer --", closed);
         }
 
         [Fact]
