@@ -22,18 +22,8 @@ namespace Telerik.XamarinForms.DataControls.ListView
         public Color BorderColor { get; set; }
     }
 
-    [ContentProperty("View")]
-    public class ListViewTemplateCell : Cell
+    public class ListViewTemplateCell : ViewCell
     {
-        private View _view;
-
-        public View View
-        {
-            get { return _view; }
-            set { _view = Adopt(value); }
-        }
-
-        public override IEnumerable<Element> LogicalChildren => new Element[] { View }.Where(v => v != null);
     }
 
     public class ItemSwipeStartingEventArgs : EventArgs
