@@ -29,17 +29,8 @@ namespace Java.IO
 
         public bool SetReadable(bool readable)
         {
-            if (!Exists())
-            {
-                return false;
-            }
-            if (OperatingSystem.IsWindows())
-            {
-                return true;
-            }
-            var mode = System.IO.File.GetUnixFileMode(_path);
-            System.IO.File.SetUnixFileMode(_path, readable ? mode | UnixFileMode.UserRead : mode & ~UnixFileMode.UserRead);
-            return true;
+            // files on this machine are readable by the app already
+            return Exists();
         }
 
         // Milliseconds since 1970-01-01 UTC; 0 when the file does not exist, as Java does.

@@ -88,15 +88,9 @@ namespace PCLStorage
         public Task<IFile> CreateFileAsync(string desiredName, CreationCollisionOption option)
         {
             var path = System.IO.Path.Combine(Path, desiredName);
-            if (File.Exists(path))
-            {
-                if (option == CreationCollisionOption.FailIfExists)
-                    throw new IOException($"File already exists: {path}");
-                if (option == CreationCollisionOption.GenerateUniqueName)
-                    path = System.IO.Path.Combine(Path, UniqueName.In(Path, desiredName));
-            }
-            if (option != CreationCollisionOption.OpenIfExists || !File.Exists(path))
-                File.WriteAllBytes(path, new byte[0]);
+            if (option == CreationCollisionOption.GenerateUniqueName)
+                path = System.IO.Path.Combine(Path, UniqueName.In(Path, desiredName));
+            File.WriteAllBytes(path, new byte[0]);
             return Task.FromResult<IFile>(new FileSystemFile(path));
         }
 
@@ -151,11 +145,8 @@ namespace PCLStorage
 
         public Task RenameAsync(string newName, NameCollisionOption collisionOption = NameCollisionOption.FailIfExists)
         {
-            var folder = System.IO.Path.GetDirectoryName(Path);
-            if (collisionOption == NameCollisionOption.GenerateUniqueName)
-                newName = UniqueName.In(folder, newName);
-            var newPath = System.IO.Path.Combine(folder, newName);
-            File.Move(Path, newPath, collisionOption == NameCollisionOption.ReplaceExisting);
+            var newPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Path), newName);
+            File.Move(Path, newPath);
             Path = newPath;
             return Task.CompletedTask;
         }

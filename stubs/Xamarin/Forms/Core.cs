@@ -26,12 +26,7 @@ namespace Xamarin.Forms
         }
     }
 
-    public abstract class BindingBase
-    {
-        public BindingMode Mode { get; set; }
-    }
-
-    public class Binding : BindingBase
+    public class Binding
     {
         public Binding(string path)
         {
@@ -113,11 +108,6 @@ namespace Xamarin.Forms
         {
             _values[property] = value;
             OnPropertyChanged(property.PropertyName);
-        }
-
-        public void SetBinding(BindableProperty targetProperty, BindingBase binding)
-        {
-            SetBinding(targetProperty.PropertyName, (Binding)binding);
         }
 
         internal void SetBinding(string propertyName, Binding binding)
@@ -340,13 +330,9 @@ namespace Xamarin.Forms
 
     public class Command : ICommand
     {
-        private readonly Action<object> _execute;
+        private readonly Action _execute;
 
-        public Command(Action execute) : this(_ => execute())
-        {
-        }
-
-        public Command(Action<object> execute)
+        public Command(Action execute)
         {
             _execute = execute;
         }
@@ -357,7 +343,7 @@ namespace Xamarin.Forms
 
         public void Execute(object parameter)
         {
-            _execute(parameter);
+            _execute();
         }
     }
 }
