@@ -17,11 +17,6 @@ namespace Device
             _queue.Add(() => d(state));
         }
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            Post(d, state);
-        }
-
         public override void OperationStarted()
         {
             Interlocked.Increment(ref _operations);
