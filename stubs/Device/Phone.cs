@@ -1,7 +1,6 @@
 // Stand-in for the phone that runs the app: installs the head's manifest, starts MainActivity as Android does,
 // shows the screen as text and takes one typed touch a line. A line answers the app's open question, if any.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -168,19 +167,14 @@ namespace Device
             screen.AppendLine($"== {Tabs.Title} ==");
             screen.AppendLine("tabs: " + string.Join("  ", Tabs.Children.Select(p => p == Tabs.CurrentPage ? $"[{p.Title}]" : p.Title)));
             screen.AppendLine("toolbar: " + string.Join(" | ", Tabs.CurrentPage.ToolbarItems.Select(t => t.Text)));
-            Draw(Tabs.CurrentPage, screen, "  ");
+            DrawTree(Tabs.CurrentPage, Tabs.CurrentPage, screen, "  ");
             if (Popup != null)
             {
                 screen.AppendLine("-- popup --");
-                Draw(Popup, screen, "  ");
+                DrawTree(Popup, Popup, screen, "  ");
             }
             Console.Write(screen);
             return screen.ToString();
-        }
-
-        private static void Draw(Element element, StringBuilder screen, string indent)
-        {
-            DrawTree(element, element, screen, indent);
         }
 
         // A horizontal row of labels and icons is one line; a list shows its rows made from the template.
