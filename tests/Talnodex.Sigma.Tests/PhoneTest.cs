@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Hosting;
 using Newtonsoft.Json;
 using Plugin.InAppBilling;
@@ -19,7 +21,7 @@ namespace Talnodex.Sigma.Tests
     public abstract class PhoneTest : IDisposable
     {
         private static readonly int Port = FreePort();
-        private readonly WebApplication _server;
+        private WebApplication _server;
 
         static PhoneTest()
         {
@@ -48,6 +50,17 @@ namespace Talnodex.Sigma.Tests
         protected void StopServer()
         {
             _server.StopAsync().Wait();
+        }
+
+        // Starts a new Micro service, with the given step in front of its endpoints if there is one.
+        protected void StartServer(Func<HttpContext, Func<Task>, Task> step = null)
+        {
+            StopServer();
+            _server.DisposeAsync().AsTask().Wait();
+            _server = MicroServer.Build(Port);
+            if (step != null)
+                _server.Use(step);
+            _server.Start();
         }
 
         // A PDF with one blank page of each given width (height 200), in the order given.
@@ -83,6 +96,17 @@ namespace Talnodex.Sigma.Tests
             AddFile(MakePdf("a.pdf", 100, 100));
             AddFile(MakePdf("b.pdf", 300));
             return Phone.Type("tap fabProcess");
+        }
+
+        // Adds two PDFs (widths 100, 100 and 300), merges them while the service is down, then starts it again.
+        protected void FailMergeTwoThenStartServer()
+        {
+            Phone.Start();
+            AddFile(MakePdf("a.pdf", 100, 100));
+            AddFile(MakePdf("b.pdf", 300));
+            StopServer();
+            Phone.Type("tap fabProcess");
+            StartServer();
         }
 
         public void Dispose()

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using Microsoft.AspNetCore.Http;
 using Plugin.InAppBilling;
 using Plugin.InAppBilling.Abstractions;
 using Talnodex.Sigma.Helpers;
@@ -76,7 +78,7 @@ namespace Talnodex.Sigma.Tests
         [InlineData(".pptx", "ppt")]
         [InlineData(".mhtml", "html")]
         [InlineData(".rtf", "txt")]
-        [InlineData(".7zip", "zip")]
+        [InlineData(".7z", "zip")]
         [InlineData(".msg", "email")]
         [InlineData(".xps", "xps")]
         [InlineData(".vstx", "vsd")]
@@ -119,6 +121,61 @@ namespace Talnodex.Sigma.Tests
             Assert.Contains("Merging 2 files", again);
             Assert.Contains("Something went wrong. Please try again", again);
             Assert.Empty(SavedItems);
+        }
+
+        [Fact]
+        public void UploadWithoutIdStopsBeforeMerge()
+        {
+            Phone.Start();
+            AddFile(MakePdf("a.pdf", 100));
+            AddFile(MakePdf("b.pdf", 300));
+            var uploads = 0;
+            StartServer(async (context, next) =>
+            {
+                // the service gives no id for the first file
+                if (context.Request.Path == "/Micro/UploadFile" && uploads++ == 0)
+                    await context.Response.WriteAsync("null");
+                else
+                    await next();
+            });
+
+            var screen = Phone.Type("tap fabProcess");
+
+            Assert.Contains("Something went wrong. Please try again", screen);
+            Assert.Equal(1, uploads);
+            Assert.Empty(SavedItems);
+        }
+
+        [Fact]
+        public void StartOverWhenServiceIsBackWritesWholeMergeOverCopiedFile()
+        {
+            FailMergeTwoThenStartServer();
+            var merged = Path.Combine(AppFolder, "Merged File.pdf");
+            File.Copy(MakePdf("c.pdf", Enumerable.Repeat(400, 40).ToArray()), merged, true);
+
+            var screen = Phone.Type("tap Start Over");
+
+            Assert.DoesNotContain("Something went wrong", screen);
+            Assert.Equal(new[] { 100, 100, 300 }, PageWidths(merged));
+            Assert.Equal(new System.IO.FileInfo(merged).Length, SavedItems.Single().Output.FileSize);
+        }
+
+        [Fact]
+        public void StartOverAfterClearAllKeepsTheNewerMergeFile()
+        {
+            FailMergeTwoThenStartServer();
+            Phone.Type("tap Clear all");
+            Phone.Type("Yes");
+            Phone.Type("tab 1");
+            AddFile(MakePdf("c.pdf", 400));
+            AddFile(MakePdf("d.pdf", 500));
+            Phone.Type("tap fabProcess");
+
+            Phone.Type("tap Start Over");
+
+            Assert.Equal(new[] { 400, 500 }, PageWidths(Path.Combine(AppFolder, "Merged File.pdf")));
+            Assert.Equal(new[] { 100, 100, 300 }, PageWidths(SavedItems.First().Output.FilePath));
+            Assert.Equal(2, SavedItems.Select(p => p.Output.FilePath).Distinct().Count());
         }
 
         [Fact]

@@ -40,7 +40,7 @@ namespace Talnodex.Sigma.Helpers
         //Zip
         public const string Rar = ".rar";
         public const string Zip = ".zip";
-        public const string Sevenzip = ".7zip";
+        public const string Sevenzip = ".7z";
 
         //Email
         public const string Msg = ".msg";

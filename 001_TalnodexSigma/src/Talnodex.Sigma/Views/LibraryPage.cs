@@ -18,6 +18,7 @@ using Talnodex.Sigma.Renderers.AdMob;
 using Talnodex.Sigma.Renderers.Button;
 using Talnodex.Sigma.Renderers.ListView;
 using Helper = Talnodex.Sigma.Helpers;
+using Talnodex.Sigma.Helpers;
 using Rg.Plugins.Popup.Services;
 
 namespace Talnodex.Sigma.Views
@@ -256,7 +257,8 @@ namespace Talnodex.Sigma.Views
             }
             catch (Exception )
             {
-                // ignored
+                "Something went wrong. Please try again".ToToast();
+                ViewModel.LoadItemsCommand.Execute(null);
             }
         }
         private void RateUs_OnClicked(object sender, EventArgs e)
@@ -424,7 +426,7 @@ namespace Talnodex.Sigma.Views
                         uploadProgressBar.CurrentValue = uploadProgressBar.MaxValue;
 
                         // call file process after upload
-                        var fileId = args.UserState.ToString();
+                        var fileId = args.UserState?.ToString();
                         if (string.IsNullOrEmpty(fileId))
                         {
                             fileItem.FileStatus = FileStatus.UploadFailed;
@@ -440,11 +442,12 @@ namespace Talnodex.Sigma.Views
                     }
                     else
                     {
-                        var fileId = args.UserState.ToString();
+                        var fileId = args.UserState?.ToString();
                         if (string.IsNullOrEmpty(fileId))
                         {
                             fileItem.FileStatus = FileStatus.UploadFailed;
                             await ShowResult(element, fileItem);
+                            return;
                         }
                         else
                         {
@@ -467,6 +470,8 @@ namespace Talnodex.Sigma.Views
                      device.VersionCode,
                      Helper.Settings.IsProVersion);
 
+                // upload from the start of the file, also when process again
+                fileItem.Input[index].Stream.Position = 0;
                 await wcex.UploadFile(new Stream[] { fileItem.Input[index].Stream }, uploadUri);
 
             }
@@ -540,9 +545,10 @@ namespace Talnodex.Sigma.Views
                         // get working folder
                         var workingFolder = DependencyService.Get<IFileService>(DependencyFetchTarget.GlobalInstance).RootFolder;
 
-                        // check if the fileitem has already stored
+                        // check if the fileitem has already stored, in a file that no library item holds
                         var isExisting = !string.IsNullOrEmpty(fileItem.Output.FileName) &&
                                          !string.IsNullOrEmpty(fileItem.Output.FilePath) &&
+                                         JsonConvert.DeserializeObject<List<FileItem>>(Helper.Settings.Items).All(p => p.Output.FilePath != fileItem.Output.FilePath) &&
                                          await workingFolder.CheckExistsAsync(fileItem.Output.FileName) ==
                                                   ExistenceCheckResult.FileExists;
 
@@ -552,6 +558,7 @@ namespace Talnodex.Sigma.Views
                             using (var stream = await (await workingFolder.GetFileAsync(fileItem.Output.FileName)).OpenAsync(PCLStorage.FileAccess.ReadAndWrite))
                             {
                                 stream.Write(args.DataArray, 0, args.DataArray.Length);
+                                stream.SetLength(args.DataArray.Length);
                             }
 
                             fileItem.FileStatus = FileStatus.Done;

@@ -19,11 +19,14 @@ namespace Talnodex.Sigma.Droid.Providers
             var renderer = new PdfRenderer(ParcelFileDescriptor.Open(new Java.IO.File(pdfFilePath), ParcelFileMode.ReadOnly));
             // берем ориентацию по первой странице.
             var page = renderer.OpenPage(0);
-            return new PdfInfo()
+            var pdfInfo = new PdfInfo()
             {
                 PageCount = renderer.PageCount,
                 PdfMode = page.Width < page.Height ? PdfMode.Portrait : PdfMode.Landscape
             };
+            page.Close();
+            renderer.Close();
+            return pdfInfo;
         }
 
         public async Task<string> CreateThumbnail(string pdfFilePath, int pageNumber, int viewWidth, int viewHeight)

@@ -11,6 +11,7 @@ namespace Talnodex.Sigma.Droid.Providers
         {
             var completionSource = new TaskCompletionSource<bool>();
             Android.Widget.Toast.MakeText(Xamarin.Forms.Forms.Context, description, Android.Widget.ToastLength.Short).Show();
+            completionSource.SetResult(true);
             return completionSource.Task;
         }
     }

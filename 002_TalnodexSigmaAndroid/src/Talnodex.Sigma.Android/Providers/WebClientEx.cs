@@ -165,8 +165,8 @@ namespace Talnodex.Sigma.Droid.Providers
         public async Task DownloadFile(string address)
         {
             var cancellationToken = new System.Threading.CancellationToken(false);
-            var client = new HttpClient() { Timeout = TimeSpan.FromHours(1) };
-            HttpResponseMessage response = await client.GetAsync(address, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
+            using var client = new HttpClient() { Timeout = TimeSpan.FromHours(1) };
+            using HttpResponseMessage response = await client.GetAsync(address, HttpCompletionOption.ResponseHeadersRead, cancellationToken);
             if (!response.IsSuccessStatusCode)
             {
                 throw new Exception($"The request returned with HTTP status code {response.StatusCode}");
