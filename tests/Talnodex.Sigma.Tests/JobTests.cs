@@ -76,7 +76,7 @@ namespace Talnodex.Sigma.Tests
             Assert.Contains("toast: You need select at least 2 files to merge", Phone.Output);
             Assert.Contains("[New File]", screen);
             Assert.False(File.Exists(Path.Combine(AppFolder, "Merged File.pdf")));
-            Assert.True(DependencyService.Get<IToastNotifier>().Notify(ToastNotificationType.Info, "INFO", "shown", System.TimeSpan.FromSeconds(2.5)).Wait(1000));
+            Assert.True(DependencyService.Get<IToastNotifier>().Notify(ToastNotificationType.Info, "INFO", "shown", System.TimeSpan.FromSeconds(2.5)).IsCompleted);
         }
 
         [Fact]
