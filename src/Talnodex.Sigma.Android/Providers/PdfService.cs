@@ -75,8 +75,8 @@ namespace Talnodex.Sigma.Droid.Providers
         private int[] CalcBitmapSize(int viewWidth, int viewHeight, int pdfWidth, int pdfHeight)
         {
             var list = new List<int>();
-            double viewAspect = (double)viewWidth / (double)viewHeight;
-            double bitmapAspect = (double)pdfWidth / (double)pdfHeight;
+            double viewAspect = (double)viewWidth / viewHeight;
+            double bitmapAspect = (double)pdfWidth / pdfHeight;
 
             int width = 0;
             int height = 0;

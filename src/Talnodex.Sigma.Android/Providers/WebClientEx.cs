@@ -80,7 +80,7 @@ namespace Talnodex.Sigma.Droid.Providers
                 {
                     await requestStream.WriteAsync(tempBuffer, 0, bytesRead);
                     segment++;
-                    UploadProgressChanged?.Invoke(this, new ProgressChangedEventArgs { ProgressPercentage = Convert.ToInt32((double)(segment * 100) / (double)segments)});
+                    UploadProgressChanged?.Invoke(this, new ProgressChangedEventArgs { ProgressPercentage = Convert.ToInt32((double)(segment * 100) / segments)});
                 }
                     
             }
@@ -147,7 +147,7 @@ namespace Talnodex.Sigma.Droid.Providers
                 {
                     await requestStream.WriteAsync(tempBuffer, 0, bytesRead);
                     segment++;
-                    UploadProgressChanged?.Invoke(this, new ProgressChangedEventArgs { ProgressPercentage = Convert.ToInt32((double)(segment * 100) / (double)segments) });
+                    UploadProgressChanged?.Invoke(this, new ProgressChangedEventArgs { ProgressPercentage = Convert.ToInt32((double)(segment * 100) / segments) });
                 }
 
             }
@@ -203,7 +203,7 @@ namespace Talnodex.Sigma.Droid.Providers
 
                         if (canReportProgress)
                         {
-                            DownloadProgressChanged?.Invoke(this, new DownloadProgressChangedEventArgs { TotalLength = total, DataArray = totalBytes.ToArray(), Percentage = (((double)totalRead * 1d) / ((double)total * 1d) * 100) });
+                            DownloadProgressChanged?.Invoke(this, new DownloadProgressChangedEventArgs { TotalLength = total, DataArray = totalBytes.ToArray(), Percentage = ((totalRead * 1d) / (total * 1d) * 100) });
                         }
                     }
                 }
