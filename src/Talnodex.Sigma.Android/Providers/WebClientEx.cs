@@ -89,8 +89,8 @@ namespace Talnodex.Sigma.Droid.Providers
             {
                 using (StreamReader responseReader = new StreamReader(response.GetResponseStream()))
                 {
-                    var t = Newtonsoft.Json.JsonConvert.DeserializeObject(responseReader.ReadToEnd());
-                    UploadFileCompleted?.Invoke(this, new ProgressCompletedEventArgs { UserState =  t});
+                    var fileId = Newtonsoft.Json.JsonConvert.DeserializeObject(responseReader.ReadToEnd());
+                    UploadFileCompleted?.Invoke(this, new ProgressCompletedEventArgs { UserState =  fileId});
                 }
             }
         }
@@ -156,8 +156,8 @@ namespace Talnodex.Sigma.Droid.Providers
             {
                 using (StreamReader responseReader = new StreamReader(response.GetResponseStream()))
                 {
-                    var t = Newtonsoft.Json.JsonConvert.DeserializeObject(responseReader.ReadToEnd());
-                    UploadFileCompleted?.Invoke(this, new ProgressCompletedEventArgs { UserState = t });
+                    var fileId = Newtonsoft.Json.JsonConvert.DeserializeObject(responseReader.ReadToEnd());
+                    UploadFileCompleted?.Invoke(this, new ProgressCompletedEventArgs { UserState = fileId });
                 }
             }
         }

@@ -216,8 +216,8 @@ namespace Talnodex.Sigma.Views
             if (await workingFolder.CheckExistsAsync(ViewModel.CurrentItem.Output.FileName) ==
                    ExistenceCheckResult.FileExists)
             {
-                var convertedFileName = await workingFolder.GetFileAsync(ViewModel.CurrentItem.Output.FileName);
-                await convertedFileName.DeleteAsync();
+                var convertedFile = await workingFolder.GetFileAsync(ViewModel.CurrentItem.Output.FileName);
+                await convertedFile.DeleteAsync();
             }
 
             ViewModel.LoadItemsCommand.Execute(null);

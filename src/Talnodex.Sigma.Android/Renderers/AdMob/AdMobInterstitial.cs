@@ -11,8 +11,8 @@ namespace Talnodex.Sigma.Droid.Renderers.AdMob
 
         public AdMobInterstitial()
         {
-            var activity = Application.Context;
-            _ad = new InterstitialAd(activity);
+            var context = Application.Context;
+            _ad = new InterstitialAd(context);
             var listener = new InterstitialAdListener(this, _ad);
             _ad.AdListener = listener;
         }
