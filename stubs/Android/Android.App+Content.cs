@@ -40,7 +40,7 @@ namespace Android.App
     {
         public Activity()
         {
-            Package = ((Application)Application.Context).Package;
+            Package = Application.Context.Package;
         }
 
         public Window Window { get; } = new Window();

@@ -30,7 +30,7 @@ namespace Talnodex.Sigma.Tests
             Phone.Start();
             var pdf = MakePdf("a.pdf", 100);
 
-            var asked = Phone.Type("tap fabAddFile");
+            Phone.Type("tap fabAddFile");
             var screen = Phone.Type(pdf);
             var cancelled = AddFile("");
 

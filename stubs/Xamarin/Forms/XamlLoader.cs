@@ -142,7 +142,7 @@ namespace Xamarin.Forms.Xaml
                         var member = argument.Substring(typeName.Length + 1);
                         var prefix = typeName.Split(':');
                         var type = ResolveType(element, element.GetNamespaceOfPrefix(prefix[0]) + prefix[1]);
-                        var staticValue = (object)type.GetProperty(member)?.GetValue(null) ?? type.GetField(member).GetValue(null);
+                        var staticValue = type.GetProperty(member)?.GetValue(null) ?? type.GetField(member).GetValue(null);
                         property.SetValue(target, staticValue);
                         return;
                 }
