@@ -69,7 +69,7 @@ namespace Device
         {
             if (words.Length == 0)
                 return;
-            var number = words.Length > 1 && int.TryParse(words[1], out var n) ? n - 1 : -1;
+            var index = words.Length > 1 && int.TryParse(words[1], out var n) ? n - 1 : -1;
             switch (words[0])
             {
                 case "tap":
@@ -79,20 +79,20 @@ namespace Device
                     ((Entry)Find(words[1])).Text = words.Length > 2 ? words[2] : string.Empty;
                     break;
                 case "tab":
-                    Tabs.CurrentPage = Tabs.Children[number];
+                    Tabs.CurrentPage = Tabs.Children[index];
                     break;
                 case "swipe":
-                    Visible(Tabs.CurrentPage).OfType<RadListView>().First().SwipeItem(number, 150);
+                    Visible(Tabs.CurrentPage).OfType<RadListView>().First().SwipeItem(index, 150);
                     break;
                 case "move":
-                    Visible(Tabs.CurrentPage).OfType<RadListView>().First().ReorderItem(number, int.Parse(words[2]) - 1);
+                    Visible(Tabs.CurrentPage).OfType<RadListView>().First().ReorderItem(index, int.Parse(words[2]) - 1);
                     break;
                 case "row":
-                    Visible(Tabs.CurrentPage).OfType<ListView>().First().NotifyRowTapped(number);
+                    Visible(Tabs.CurrentPage).OfType<ListView>().First().NotifyRowTapped(index);
                     break;
                 case "info":
                     var list = Visible(Tabs.CurrentPage).OfType<ListView>().First();
-                    var row = Row(list.ItemTemplate, list.ItemsSource.Cast<object>().ElementAt(number));
+                    var row = Row(list.ItemTemplate, list.ItemsSource.Cast<object>().ElementAt(index));
                     var icon = Visible(row).OfType<View>().First(v => v.GestureRecognizers.Count > 0);
                     icon.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(icon);
                     break;

@@ -24,7 +24,7 @@ namespace Xamarin.Forms.Xaml
     internal class XamlLoader
     {
         private const string FormsNamespace = "http://xamarin.com/schemas/2014/forms";
-        private const string XNamespace = "http://schemas.microsoft.com/winfx/2009/xaml";
+        private const string XamlNamespace = "http://schemas.microsoft.com/winfx/2009/xaml";
         private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         private readonly object _root;
@@ -42,7 +42,7 @@ namespace Xamarin.Forms.Xaml
                 using (var stream = type.Assembly.GetManifestResourceStream(name))
                 {
                     var element = XDocument.Load(stream).Root;
-                    if ((string)element.Attribute(XName.Get("Class", XNamespace)) == type.FullName)
+                    if ((string)element.Attribute(XName.Get("Class", XamlNamespace)) == type.FullName)
                         return element;
                 }
             }
@@ -74,7 +74,7 @@ namespace Xamarin.Forms.Xaml
             {
                 if (attribute.IsNamespaceDeclaration)
                     continue;
-                if (attribute.Name.NamespaceName == XNamespace)
+                if (attribute.Name.NamespaceName == XamlNamespace)
                 {
                     if (attribute.Name.LocalName == "Name")
                         _names[attribute.Value] = target;
@@ -91,7 +91,7 @@ namespace Xamarin.Forms.Xaml
                 if (child.Name.LocalName.Contains('.'))
                     SetProperty(target, child.Name.LocalName.Split('.')[1], child.Elements().Select(Create).ToList());
                 else if (target is ResourceDictionary resources)
-                    resources[(string)child.Attribute(XName.Get("Key", XNamespace))] = Create(child);
+                    resources[(string)child.Attribute(XName.Get("Key", XamlNamespace))] = Create(child);
                 else
                     content.Add(Create(child));
             }
